@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EnemyData
+{
+    private List<string[]> enemyMaster = new List<string[]>();
+    private Dictionary<string, EnemyStruct> enemyDic = new Dictionary<string, EnemyStruct>();
+    private CSVParse parse = new CSVParse();
+
+    private string enemy1path = "Prefab/Entity/Enemy/Enemy";
+    private string enemyKeypath = "Prefab/Entity/Enemy/EnemyHasKey";
+
+    public Dictionary<string, EnemyStruct> DataCreate()
+    {
+        //プレハブを入れる
+        GameObject enemy1Prefab = Resources.Load(enemy1path) as GameObject;
+        GameObject enemyKeyPrefab = Resources.Load(enemyKeypath) as GameObject;
+
+        enemyMaster = this.parse.Parse("CSV/Enemy");
+        //一つずつ取り出してディックに入れる
+        for (int i = 1; i < enemyMaster.Count; ++i)
+        {
+            // The first row for an id is kept; later duplicates are ignored.
+            if (enemyDic.ContainsKey(enemyMaster[i][0]))
+            {
+                continue;
+            }
+            EnemyStruct enemyStructContena = new EnemyStruct();
+            //プレハブを入れてく
+            if (enemyMaster[i][1].Equals(enemy1path))
+            {
+                enemyStructContena.enemyprefab = enemy1Prefab;
+            }
+            else if (enemyMaster[i][1].Equals(enemyKeypath))
+            {
+                enemyStructContena.enemyprefab = enemyKeyPrefab;
+            }
+            // A malformed number or bool throws here and stops loading the rest of the table.
+            enemyStructContena.HP = int.Parse(enemyMaster[i][2]);
+            enemyStructContena.Speed = int.Parse(enemyMaster[i][3]);
+            enemyStructContena.MoveKeepTime = int.Parse(enemyMaster[i][4]);
+            enemyStructContena.WaitKeepTime = int.Parse(enemyMaster[i][5]);
+            enemyStructContena.Attack = int.Parse(enemyMaster[i][6]);
+            enemyStructContena.Score = int.Parse(enemyMaster[i][7]);
+            enemyStructContena.Scale = float.Parse(enemyMaster[i][8]);
+            enemyStructContena.Type = enemyMaster[i][9];
+            enemyStructContena.ColliderType = enemyMaster[i][10];
+            enemyStructContena.HasKey = bool.Parse(enemyMaster[i][11]);
+            enemyDic.Add(enemyMaster[i][0], enemyStructContena);
+        }
+        return enemyDic;
+    }
+}
