@@ -30,17 +30,17 @@ public static partial class Scenes
         GameObject waveImage = UI("WaveImage", null, 200, 690, typeof(Image));
         Text waveNum = MakeText("WaveNum", waveImage.transform, 0, 0);
 
-        // The pads: screen points, with the fixed left stick at the pad's corner.
-        GameObject pad = UI("Pad", null, 0, 0, typeof(Canvas), typeof(CanvasGroup));
-        GameObject leftPad = UI("LeftPad", pad.transform, 320, 360, typeof(Image), typeof(EventTrigger));
+        // The pads, in screen points from the pad's corner, where the fixed left stick stands.
+        GameObject pad = UI("Pad", null, 150, 150, typeof(Canvas), typeof(CanvasGroup));
+        GameObject leftPad = UI("LeftPad", pad.transform, 170, 210, typeof(Image), typeof(EventTrigger));
         ((RectTransform)leftPad.transform).sizeDelta = new Vector2(640, 720);
-        touch leftStick = UI("LeftStick", pad.transform, 150, 150, typeof(Image), typeof(touch)).GetComponent<touch>();
+        touch leftStick = UI("LeftStick", pad.transform, 0, 0, typeof(Image), typeof(touch)).GetComponent<touch>();
         touchPoint leftKnob = UI("LeftStickKnob", leftStick.transform, 0, 0, typeof(Image), typeof(touchPoint)).GetComponent<touchPoint>();
         Set(leftStick, "point", leftKnob);
-        GameObject rightPad = UI("RightPad", pad.transform, 960, 360, typeof(Image), typeof(EventTrigger));
+        GameObject rightPad = UI("RightPad", pad.transform, 810, 210, typeof(Image), typeof(EventTrigger));
         ((RectTransform)rightPad.transform).sizeDelta = new Vector2(640, 720);
-        TouchPanel rightHint = UI("RightHint", pad.transform, 1100, 150, typeof(Image), typeof(TouchPanel)).GetComponent<TouchPanel>();
-        AttackTouch rightStick = UI("RightStick", pad.transform, 1100, 150, typeof(Image), typeof(AttackTouch)).GetComponent<AttackTouch>();
+        TouchPanel rightHint = UI("RightHint", pad.transform, 950, 0, typeof(Image), typeof(TouchPanel)).GetComponent<TouchPanel>();
+        AttackTouch rightStick = UI("RightStick", pad.transform, 950, 0, typeof(Image), typeof(AttackTouch)).GetComponent<AttackTouch>();
         AttackPoint rightKnob = UI("RightStickKnob", rightStick.transform, 0, 0, typeof(Image), typeof(AttackPoint)).GetComponent<AttackPoint>();
         Set(rightStick, "point", rightKnob);
         Set(rightKnob, "myradius", 50f);
@@ -57,7 +57,7 @@ public static partial class Scenes
         On(right, EventTriggerType.PointerUp, rightHint.PointerUp);
 
         PauseScript pause = Make("Pause", null, typeof(PauseScript)).GetComponent<PauseScript>();
-        MakeButton("PauseButton", pad.transform, 1240, 680, pause.pause);
+        MakeButton("PauseButton", pad.transform, 1090, 530, pause.pause);
 
         PlayerEventManager playerEvent = Make("PlayerEvent", null, typeof(PlayerEventManager)).GetComponent<PlayerEventManager>();
         RawImage playerHP = UI("PlayerHP", null, 40, 400, typeof(RawImage), typeof(HPManager)).GetComponent<RawImage>();

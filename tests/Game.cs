@@ -1,0 +1,114 @@
+// The tests' helpers: one ranking server for all tests, and the host started as a player starts
+// the program, driven by the same commands a player's touches make.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection : ICollectionFixture<Game> { }
+
+public class Game : IDisposable
+{
+    public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".txt");
+    public static GameServer.Server Server;
+
+    public Game()
+    {
+        Server = GameServer.Server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Prefs);
+        Host.Speed = 10;
+    }
+
+    public void Dispose()
+    {
+        Server.Stop();
+        File.Delete(Prefs);
+    }
+
+    /// <summary>The program's first start on this device: nothing saved.</summary>
+    public static void FirstStart()
+    {
+        File.Delete(Prefs);
+        Restart();
+    }
+
+    /// <summary>Another start of the program: the game's statics begin anew, as in a new process.</summary>
+    public static void Restart()
+    {
+        NextStageSingleton.GetInstance().ResetCurrentStageNum();
+        StageNameSingleton.GetInstance().setStageName("Stage1");
+        StageNameSingleton.GetInstance().setStageNum(0);
+        Host.Start();
+    }
+
+    public static string Run(params string[] commands)
+    {
+        StringBuilder output = new StringBuilder();
+        foreach (string command in commands) output.Append(Host.Run(command));
+        return output.ToString();
+    }
+
+    public static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }
+
+    public static string Post(string path, string form)
+    {
+        using (HttpClient client = new HttpClient())
+        {
+            StringContent content = new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded");
+            return client.PostAsync(Server.Url + path, content).Result.Content.ReadAsStringAsync().Result;
+        }
+    }
+
+    /// <summary>A first start that registers the name and lands on the title.</summary>
+    public static void Register(string name)
+    {
+        FirstStart();
+        Run("wait 5", "type NameText " + name, "wait 0.1", "click RegistButton", "wait 3");
+        Assert.Equal("TitleScene", Engine.SceneName);
+    }
+
+    /// <summary>Registers, picks the stage on the title and waits until the fade-in ends.</summary>
+    public static void StartStage(int stage)
+    {
+        Register("Alice");
+        Run("click Stage" + stage, "wait 4");
+        Assert.Equal("GameScene", Engine.SceneName);
+    }
+
+    public static PlayerController Player
+    {
+        get
+        {
+            GameObject go = GameObject.FindWithTag("Player");
+            return go != null ? go.GetComponent<PlayerController>() : null;
+        }
+    }
+
+    /// <summary>The screen direction of a way on the floor, as the camera turns the sticks.</summary>
+    static Vector2 Screen(Vector3 way)
+    {
+        Vector3 local = Quaternion.Inverse(Camera.main.transform.rotation) * new Vector3(way.x, 0, way.z);
+        Vector2 flat = new Vector2(local.x, local.z);
+        return new Vector2(flat.x * 100 / flat.magnitude, flat.y * 100 / flat.magnitude);
+    }
+
+    /// <summary>Holds the left stick toward a way on the floor for some seconds.</summary>
+    public static void Walk(Vector3 way, float seconds)
+    {
+        Vector2 d = Screen(way);
+        Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150");
+    }
+
+    /// <summary>Aims the right stick from the player at a point and lets go, which shoots.</summary>
+    public static void Shoot(Vector3 target)
+    {
+        Vector2 d = Screen(target - Player.transform.position);
+        Run("down RightPad 1100 150", Format("drag RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1", Format("up RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1");
+    }
+
+    static string Format(string format, params object[] args) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, format, args); }
+}
