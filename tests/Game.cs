@@ -20,7 +20,7 @@ public class Game : IDisposable
         Server = GameServer.Server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Prefs);
-        Host.Speed = 10;
+        Host.Speed = 6;
     }
 
     public void Dispose()
@@ -67,7 +67,8 @@ public class Game : IDisposable
     public static void Register(string name)
     {
         FirstStart();
-        Run("wait 5", "type NameText " + name, "wait 0.1", "click RegistButton", "wait 3");
+        Run("wait 5", "type NameText " + name, "wait 0.1", "click RegistButton");
+        for (int i = 0; i < 30 && Engine.SceneName != "TitleScene"; i++) Run("wait 0.2");
         Assert.Equal("TitleScene", Engine.SceneName);
     }
 
@@ -88,12 +89,13 @@ public class Game : IDisposable
         }
     }
 
-    /// <summary>The screen direction of a way on the floor, as the camera turns the sticks.</summary>
+    /// <summary>The stick direction (100 points long) that the camera turns into a way on the floor.</summary>
     static Vector2 Screen(Vector3 way)
     {
-        Vector3 local = Quaternion.Inverse(Camera.main.transform.rotation) * new Vector3(way.x, 0, way.z);
-        Vector2 flat = new Vector2(local.x, local.z);
-        return new Vector2(flat.x * 100 / flat.magnitude, flat.y * 100 / flat.magnitude);
+        Vector3 r = Camera.main.transform.rotation * new Vector3(1, 0, 0), u = Camera.main.transform.rotation * new Vector3(0, 0, 1);
+        float det = r.x * u.z - r.z * u.x;
+        Vector2 d = new Vector2((way.x * u.z - way.z * u.x) / det, (r.x * way.z - r.z * way.x) / det);
+        return new Vector2(d.x * 100 / d.magnitude, d.y * 100 / d.magnitude);
     }
 
     /// <summary>Holds the left stick toward a way on the floor for some seconds.</summary>
@@ -103,9 +105,10 @@ public class Game : IDisposable
         Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150");
     }
 
-    /// <summary>Aims the right stick from the player at a point and lets go, which shoots.</summary>
+    /// <summary>Once the player stands ready, aims the right stick at a point and lets go, which shoots.</summary>
     public static void Shoot(Vector3 target)
     {
+        for (int i = 0; i < 30 && Player.GetMyState != Player.waitState; i++) Run("wait 0.1");
         Vector2 d = Screen(target - Player.transform.position);
         Run("down RightPad 1100 150", Format("drag RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1", Format("up RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1");
     }
