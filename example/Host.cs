@@ -157,7 +157,7 @@ public static class Host
             Graphic image = (Graphic)go.GetComponent<Image>() ?? go.GetComponent<RawImage>();
             if (image != null && go.transform is RectTransform rect)
             {
-                s.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} {2}x{3}\n", image is Image ? "image" : "rawimage", go.name, rect.sizeDelta.x, rect.sizeDelta.y);
+                s.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} {2:0.##}x{3:0.##}\n", image is Image ? "image" : "rawimage", go.name, rect.sizeDelta.x, rect.sizeDelta.y);
             }
             if (go.tag == "Untagged") continue;
             s.Append(go.tag).Append(' ').Append(go.name).Append(" at ").Append(go.transform.position);

@@ -78,7 +78,7 @@ public static class Prefabs
         GameObject weak = Child(enemy, "Weak", new Vector3(0.8f, 1, 0), typeof(SpriteRenderer));
         weak.tag = "EnemyWeak";
         Scenes.Set(enemy.GetComponent<Enemy>(), "weak", Circle(weak, 0.15f));
-        Circle(Child(enemy, "AttackRange", new Vector3(0, 0, 1), typeof(ColScript)), 1.2f, true);
+        Circle(Child(enemy, "AttackRange", new Vector3(0, 0, 1.6f), typeof(ColScript)), 1.6f, true);
         Engine.RegisterPrefab(path, enemy);
     }
 

@@ -2,6 +2,7 @@
 // the program, driven by the same commands a player's touches make.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using UnityEngine;
@@ -70,6 +71,7 @@ public class Game : IDisposable
         Run("wait 5", "type NameText " + name, "wait 0.1", "click RegistButton");
         for (int i = 0; i < 30 && Engine.SceneName != "TitleScene"; i++) Run("wait 0.2");
         Assert.Equal("TitleScene", Engine.SceneName);
+        Run("wait 0.1");
     }
 
     /// <summary>Registers, picks the stage on the title and waits until the fade-in ends.</summary>
@@ -102,7 +104,32 @@ public class Game : IDisposable
     public static void Walk(Vector3 way, float seconds)
     {
         Vector2 d = Screen(way);
-        Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150");
+        Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150", "wait 0.1");
+    }
+
+    /// <summary>Walks the player to a point on the floor.</summary>
+    public static void WalkTo(Vector3 point)
+    {
+        Vector3 way = point - Player.transform.position;
+        way.y = 0;
+        Walk(way, way.magnitude / 5f);
+    }
+
+    public static Enemy[] Enemies() { return GameObject.FindGameObjectsWithTag("Enemy").Select(go => go.GetComponent<Enemy>()).ToArray(); }
+
+    /// <summary>Clears the room the player is in: every wave falls to weak-point hits, then the
+    /// player takes the key and walks to the goal.</summary>
+    public static void ClearRoom()
+    {
+        for (int wave = 0; wave < 2; wave++)
+        {
+            Run("wait 0.1");
+            foreach (Enemy enemy in Enemies()) enemy.OnHit(true);
+            Run("wait 2.2");
+        }
+        WalkTo(GameObject.FindWithTag("Key").transform.position);
+        Run("wait 0.2");
+        WalkTo(GameObject.FindWithTag("Goal").transform.position);
     }
 
     /// <summary>Once the player stands ready, aims the right stick at a point and lets go, which shoots.</summary>

@@ -7,8 +7,6 @@ using static Game;
 [Collection("game")]
 public class StageTests
 {
-    static Enemy[] Enemies() { return GameObject.FindGameObjectsWithTag("Enemy").Select(go => go.GetComponent<Enemy>()).ToArray(); }
-
     /// <summary>Holds an enemy still at a point, facing the player.</summary>
     static Enemy Hold(Enemy enemy, Vector3 position)
     {
@@ -65,6 +63,7 @@ public class StageTests
         Enemy[] wave = Enemies();
         Enemy target = Hold(wave[0], new Vector3(-4, 0, 0));
         Enemy hidden = Hold(wave[1], new Vector3(2, 0, 4.5f));
+        hidden.transform.LookAt(new Vector3(9, 0, 4.5f));
 
         Run("down RightPad 1100 150", "drag RightPad 1100 250", "wait 0.1");
         Assert.Same(Player.stanceState, Player.GetMyState);
