@@ -22,6 +22,8 @@ public class Game : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Prefs);
         Host.Speed = 6;
+        // Server replies come on pool threads while the test thread runs the frames.
+        System.Threading.ThreadPool.SetMinThreads(16, 16);
     }
 
     public void Dispose()
@@ -132,11 +134,11 @@ public class Game : IDisposable
         WalkTo(GameObject.FindWithTag("Goal").transform.position);
     }
 
-    /// <summary>Once the player stands ready, aims the right stick at a point and lets go, which shoots.</summary>
-    public static void Shoot(Vector3 target)
+    /// <summary>Once the player stands ready, aims the right stick at a target and lets go, which shoots.</summary>
+    public static void Shoot(Transform target)
     {
         for (int i = 0; i < 30 && Player.GetMyState != Player.waitState; i++) Run("wait 0.1");
-        Vector2 d = Screen(target - Player.transform.position);
+        Vector2 d = Screen(target.position - Player.transform.position);
         Run("down RightPad 1100 150", Format("drag RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1", Format("up RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1");
     }
 

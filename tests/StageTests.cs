@@ -73,10 +73,10 @@ public class StageTests
         Assert.False(Player.ShotLine.gameObject.activeSelf);
 
         Run("wait 1");
-        Shoot(hidden.transform.position);
+        Shoot(hidden.transform);
         Assert.Equal("Idle", hidden.Animator.CurrentState);
 
-        Shoot(target.GetComponentInChildren<SpriteRenderer>().transform.position);
+        Shoot(target.GetComponentInChildren<SpriteRenderer>().transform);
         Assert.Equal("Death", target.Animator.CurrentState);
         Assert.Equal(100, Player.Score);
         Run("wait 1.2");
@@ -98,7 +98,7 @@ public class StageTests
         {
             for (int shot = 0; shot < 20 && enemy != null && enemy.Animator.CurrentState != "Death"; shot++)
             {
-                Shoot(enemy.transform.position);
+                Shoot(enemy.transform);
                 Run("wait 0.3");
             }
         }
