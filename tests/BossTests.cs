@@ -100,6 +100,10 @@ public class BossTests
         for (int i = 0; i < 400 && !player.GameOverFlag; i++) Run("wait 0.1");
         Assert.Equal(0f, Height("PlayerHP"));
         Assert.Same(player.deathState, player.GetMyState);
+        bool last = false;
+        player.setHP(10, ref last);
+        Assert.False(last);
+        Assert.Same(player.deathState, player.GetMyState);
         Run("wait 1.2");
         Assert.True(player == null);
         Assert.Contains("image GameOver", Run("show"));

@@ -79,6 +79,8 @@ public class StageTests
         Shoot(target.GetComponentInChildren<SpriteRenderer>().transform);
         Assert.Equal("Death", target.Animator.CurrentState);
         Assert.Equal(100, Player.Score);
+        target.OnHit(true);
+        Assert.Equal(100, Player.Score);
         Run("wait 1.2");
         Assert.True(target == null);
     }
