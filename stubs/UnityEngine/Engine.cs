@@ -184,8 +184,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object result = m.Invoke(mb, argument == null ? null : new[] { argument });
-                if (result is IEnumerator routine) StartCoroutine(mb, routine);
+                m.Invoke(mb, argument == null ? null : new[] { argument });
             }
             catch (TargetInvocationException e)
             {
@@ -540,14 +539,9 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
     }
 
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
+    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -572,16 +566,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>At the end of the frame every object not kept by DontDestroyOnLoad goes, and the
         /// host builds the named scene.</summary>
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.SceneName }; }
     }
 }

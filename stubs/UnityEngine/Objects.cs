@@ -215,7 +215,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -301,7 +300,6 @@ namespace UnityEngine
         public void LookAt(Transform target) { LookAt(target.position); }
 
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         /// <summary>Goes over a copy, so children may be added or removed meanwhile.</summary>
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }

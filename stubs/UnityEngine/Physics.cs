@@ -33,7 +33,6 @@ namespace UnityEngine
     public class CapsuleCollider : Collider
     {
         public float radius = 0.5f;
-        public float height = 2f;
         internal override float Radius
         {
             get
@@ -48,14 +47,12 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
-        public bool isKinematic;
         public void ResetInertiaTensor() { }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
     }
@@ -90,7 +87,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Live<Rigidbody>())
             {
-                if (!body.isKinematic) body.transform.position += body.velocity * deltaTime;
+                body.transform.position += body.velocity * deltaTime;
             }
             foreach (NavMeshAgent agent in Live<NavMeshAgent>()) agent.Step(deltaTime);
 
@@ -143,7 +140,7 @@ namespace UnityEngine
         static void Touch(Collider self, Collider other)
         {
             Rigidbody body = other.attachedRigidbody;
-            Collision collision = new Collision { collider = other, rigidbody = body, gameObject = body != null ? body.gameObject : other.gameObject };
+            Collision collision = new Collision { collider = other, gameObject = body != null ? body.gameObject : other.gameObject };
             Engine.Send(self.gameObject, "OnCollisionEnter", collision);
             Rigidbody own = self.attachedRigidbody;
             if (own != null && own.gameObject != self.gameObject) Engine.Send(own.gameObject, "OnCollisionEnter", collision);
