@@ -64,17 +64,17 @@ public static class Host
                 case "show":
                     return Show();
                 case "click":
-                    return Click(words[1]);
+                    return Input(Click(words[1]));
                 case "type":
                     Get<Text>(words[1]).text = string.Join(" ", words.Skip(2));
-                    return "";
+                    return Input("");
                 case "slide":
                     Get<Slider>(words[1]).value = Number(words[2]);
-                    return "";
+                    return Input("");
                 case "down":
                 case "drag":
                 case "up":
-                    return Pointer(words);
+                    return Input(Pointer(words));
             }
             return "unknown command: " + words[0] + "\n";
         }
@@ -82,6 +82,13 @@ public static class Host
         {
             return "cannot: " + line + " (" + e.Message + ")\n";
         }
+    }
+
+    /// <summary>A touch is taken in a frame: the frame runs after it.</summary>
+    static string Input(string output)
+    {
+        Wait(FrameTime);
+        return output;
     }
 
     static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }

@@ -42,6 +42,7 @@ public class BossTests
             {
                 summoned = true;
                 Assert.Equal(2, Enemies().Length);
+                Run("wait 0.1");
                 foreach (Enemy enemy in Enemies()) enemy.OnHit(true);
                 WalkTo(new Vector3(-1, 0, 0));
             }

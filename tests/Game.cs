@@ -70,7 +70,7 @@ public class Game : IDisposable
     public static void Register(string name)
     {
         FirstStart();
-        Run("wait 5", "type NameText " + name, "wait 0.1", "click RegistButton");
+        Run("wait 5", "type NameText " + name, "click RegistButton");
         for (int i = 0; i < 30 && Engine.SceneName != "TitleScene"; i++) Run("wait 0.2");
         Assert.Equal("TitleScene", Engine.SceneName);
         Run("wait 0.1");
@@ -106,7 +106,7 @@ public class Game : IDisposable
     public static void Walk(Vector3 way, float seconds)
     {
         Vector2 d = Screen(way);
-        Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150", "wait 0.1");
+        Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150");
     }
 
     /// <summary>Walks the player to a point on the floor.</summary>

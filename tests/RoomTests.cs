@@ -70,9 +70,7 @@ public class RoomTests
         Run("wait 2.5");
         Assert.Contains("text RoomNum: 2/2", Run("show"));
         ClearRoom();
-        Run("wait 1.2");
-        Assert.Equal("GameScene", Engine.SceneName);
-        Run("wait 0.5");
+        for (int i = 0; i < 30 && Engine.SceneName == "GameScene"; i++) Run("wait 0.1");
         Assert.Equal("ResultScene", Engine.SceneName);
         Assert.Equal(0, NextStageSingleton.GetInstance().getCurrentStageNum());
 

@@ -59,7 +59,7 @@ public class RuleTests
         try
         {
             FirstStart();
-            Run("wait 5", "type NameText Dan", "wait 0.1");
+            Run("wait 5", "type NameText Dan");
             Application.internetReachability = NetworkReachability.NotReachable;
             Run("click RegistButton", "wait 3");
             Assert.Equal("RegistScene", Engine.SceneName);
