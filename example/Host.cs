@@ -82,6 +82,12 @@ public static class Host
         {
             return "cannot: " + line + " (" + e.Message + ")\n";
         }
+        catch (Exception e)
+        {
+            // As Unity's event system does, a script's fault is logged and the game goes on.
+            UnityEngine.Debug.LogError(e);
+            return "";
+        }
     }
 
     /// <summary>A touch is taken in a frame: the frame runs after it.</summary>

@@ -52,6 +52,8 @@ public class Game : IDisposable
     {
         StringBuilder output = new StringBuilder();
         foreach (string command in commands) output.Append(Host.Run(command));
+        // A fault in a script is logged as Unity logs it; none may happen.
+        Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Error:"));
         return output.ToString();
     }
 
