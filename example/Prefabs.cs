@@ -8,6 +8,8 @@ public static class Prefabs
 {
     public static GameObject Get(string path) { return (GameObject)Resources.Load(path); }
 
+    static string Name(string path) { return path.Substring(path.LastIndexOf('/') + 1); }
+
     public static void Register()
     {
         Engine.BuildingPrefabs = true;
@@ -28,7 +30,7 @@ public static class Prefabs
             Boss();
             foreach (string effect in new[] { "Particle/Prefab/blood2", "Particle/Prefab/death", "Particle/Prefab/sink", "Particle/Prefab/Flare1", "Effect/SpawnerEffect", "Prefab/K_moya01" })
             {
-                Engine.RegisterPrefab(effect, new GameObject(effect.Substring(effect.LastIndexOf('/') + 1), typeof(ParticleSystem)));
+                Engine.RegisterPrefab(effect, new GameObject(Name(effect), typeof(ParticleSystem)));
             }
             GameObject bats = new GameObject("SkillBatEffect");
             Child(bats, "Bats", Vector3.zero, typeof(ParticleSystem));
@@ -72,7 +74,7 @@ public static class Prefabs
     /// <summary>The weak point stands at the enemy's side, so a shot hits either it or the body.</summary>
     static void Enemy(string path)
     {
-        GameObject enemy = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(Enemy), typeof(NavMeshAgent), typeof(NavMeshObstacle), typeof(Animator));
+        GameObject enemy = new GameObject(Name(path), typeof(Enemy), typeof(NavMeshAgent), typeof(NavMeshObstacle), typeof(Animator));
         enemy.tag = "Enemy";
         Circle(enemy, 0.5f);
         GameObject weak = Child(enemy, "Weak", new Vector3(0.8f, 1, 0), typeof(SpriteRenderer));
@@ -84,7 +86,7 @@ public static class Prefabs
 
     static void Room(string path, float goalX)
     {
-        GameObject room = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        GameObject room = new GameObject(Name(path));
         Child(room, "PlayerStartPoint", new Vector3(-10, 0, 0));
         Circle(Child(room, "GoalPoint", new Vector3(goalX, 0, 0)), 1f).gameObject.tag = "Goal";
         Child(room, "BossStartPoint", new Vector3(6, 0, 0));
@@ -94,14 +96,14 @@ public static class Prefabs
 
     static void Obstacle(string path, params Vector3[] rocks)
     {
-        GameObject obstacle = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        GameObject obstacle = new GameObject(Name(path));
         for (int i = 0; i < rocks.Length; i++) Circle(Child(obstacle, "Rock" + (i + 1), rocks[i]), 1f);
         Engine.RegisterPrefab(path, obstacle);
     }
 
     static void Spawner(string path, float x)
     {
-        GameObject spawner = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        GameObject spawner = new GameObject(Name(path));
         GameObject wave = Child(spawner, "Wave", Vector3.zero);
         Child(wave, "Point1", new Vector3(x, 0, -4));
         Child(wave, "Point2", new Vector3(x, 0, 4));
@@ -112,7 +114,7 @@ public static class Prefabs
 
     static void Points(string path, params Vector3[] points)
     {
-        GameObject holder = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        GameObject holder = new GameObject(Name(path));
         for (int i = 0; i < points.Length; i++) Child(holder, "Point" + (i + 1), points[i]);
         Engine.RegisterPrefab(path, holder);
     }

@@ -96,7 +96,7 @@ public class Game : IDisposable
     }
 
     /// <summary>The stick direction (100 points long) that the camera turns into a way on the floor.</summary>
-    static Vector2 Screen(Vector3 way)
+    static Vector2 Stick(Vector3 way)
     {
         Vector3 r = Camera.main.transform.rotation * new Vector3(1, 0, 0), u = Camera.main.transform.rotation * new Vector3(0, 0, 1);
         float det = r.x * u.z - r.z * u.x;
@@ -107,7 +107,7 @@ public class Game : IDisposable
     /// <summary>Holds the left stick toward a way on the floor for some seconds.</summary>
     public static void Walk(Vector3 way, float seconds)
     {
-        Vector2 d = Screen(way);
+        Vector2 d = Stick(way);
         Run("down LeftPad 150 150", Format("drag LeftPad {0} {1}", 150 + d.x, 150 + d.y), Format("wait {0}", seconds), "up LeftPad 150 150");
     }
 
@@ -140,7 +140,7 @@ public class Game : IDisposable
     public static void Shoot(Transform target)
     {
         for (int i = 0; i < 30 && Player.GetMyState != Player.waitState; i++) Run("wait 0.1");
-        Vector2 d = Screen(target.position - Player.transform.position);
+        Vector2 d = Stick(target.position - Player.transform.position);
         Run("down RightPad 1100 150", Format("drag RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1", Format("up RightPad {0} {1}", 1100 + d.x, 150 + d.y), "wait 0.1");
     }
 

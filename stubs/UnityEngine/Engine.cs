@@ -147,7 +147,7 @@ namespace UnityEngine
         }
 
         /// <summary>As in Unity, turning an object off stops the coroutines running on it.</summary>
-        internal static void Deactivated(GameObject go)
+        internal static void Deactivated()
         {
             foreach (Coroutine co in coroutines)
             {

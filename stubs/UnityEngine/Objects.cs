@@ -114,7 +114,7 @@ namespace UnityEngine
             active = value;
             if (isPrefab) return;
             if (!was && activeInHierarchy) Engine.Activated(this);
-            if (was && !activeInHierarchy) Engine.Deactivated(this);
+            if (was && !activeInHierarchy) Engine.Deactivated();
         }
 
         internal void SetActiveQuietly(bool value) { active = value; }
