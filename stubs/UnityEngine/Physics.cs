@@ -92,13 +92,14 @@ namespace UnityEngine
             foreach (NavMeshAgent agent in Live<NavMeshAgent>()) agent.Step(deltaTime);
 
             List<Collider> colliders = Live<Collider>();
+            List<GameObject> bodies = colliders.ConvertAll(c => c.Body);
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (a.Body == b.Body || !Overlap(a, b)) continue;
+                    if (bodies[i] == bodies[j] || !Overlap(a, b)) continue;
                     Tuple<Collider, Collider> pair = Tuple.Create(a, b);
                     now.Add(pair);
                     if (!touching.Contains(pair)) Begin(a, b);
