@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class BatSkill : BaseSkill
@@ -32,8 +33,8 @@ public class BatSkill : BaseSkill
                 // Values are read from the row after the "Bat" label, so a label on the last row
                 // throws.
                 this.attackDamage = int.Parse(bossData[i + 1][0]);
-                this.attackTime = float.Parse(bossData[i + 1][1]);
-                this.attackDegree = float.Parse(bossData[i + 1][2]);
+                this.attackTime = float.Parse(bossData[i + 1][1], CultureInfo.InvariantCulture);
+                this.attackDegree = float.Parse(bossData[i + 1][2], CultureInfo.InvariantCulture);
             }
         }
         this.batprefab = Resources.Load("Particle/Prefab/SkillBatEffect") as GameObject;

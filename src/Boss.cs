@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -191,6 +192,11 @@ public class Boss : MonoBehaviour
     /// </summary>
     public void OnHit()
     {
+        // Hits on a boss that is already dying are ignored, so death starts only once.
+        if (HP <= 0)
+        {
+            return;
+        }
         // Each hit removes exactly one point. For example, 3 of 10 HP left passes 0.3 to NewHP.
         HP--;
         float per = (float)HP / (float)MaxHP;
@@ -238,8 +244,8 @@ public class Boss : MonoBehaviour
         HP = int.Parse(bossData[2][2]);
         MaxHP = int.Parse(bossData[2][2]);
         Speed = int.Parse(bossData[2][3]);
-        MoveTime = float.Parse(bossData[2][4]);
-        ChargeTime = float.Parse(bossData[2][5]);
+        MoveTime = float.Parse(bossData[2][4], CultureInfo.InvariantCulture);
+        ChargeTime = float.Parse(bossData[2][5], CultureInfo.InvariantCulture);
         SkillCount = int.Parse(bossData[2][6]);
         Score = int.Parse(bossData[2][7]);
         // Built last. Building the bat skill registers it on this boss through setBatAttack.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class EnemyData
@@ -42,7 +43,7 @@ public class EnemyData
             enemyStructContena.WaitKeepTime = int.Parse(enemyMaster[i][5]);
             enemyStructContena.Attack = int.Parse(enemyMaster[i][6]);
             enemyStructContena.Score = int.Parse(enemyMaster[i][7]);
-            enemyStructContena.Scale = float.Parse(enemyMaster[i][8]);
+            enemyStructContena.Scale = float.Parse(enemyMaster[i][8], CultureInfo.InvariantCulture);
             enemyStructContena.Type = enemyMaster[i][9];
             enemyStructContena.ColliderType = enemyMaster[i][10];
             enemyStructContena.HasKey = bool.Parse(enemyMaster[i][11]);

@@ -40,6 +40,7 @@ public class PHPTest : MonoBehaviour {
 		WWW www = new WWW (url, form);
 
 		yield return StartCoroutine(CheckTimeOut (www, 5.0f));
+		www.Dispose();
 	}
 
 	//タイムアウト監視
@@ -49,7 +50,7 @@ public class PHPTest : MonoBehaviour {
 		// passed.
 		while (false == www.isDone) {
 			if (Time.time - requestTime < timeout) {
-				ui.blocksRaycasts = true;
+				ui.blocksRaycasts = false;
 				yield return null;
 			} else {
 				ui.blocksRaycasts = true;

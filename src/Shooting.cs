@@ -37,12 +37,12 @@ public class Shooting : MonoBehaviour
                                                 , Quaternion.identity);
         parent.AttackSE();
         StartCoroutine(AttackAnim());
-        // The flare is destroyed in the same frame it is created.
-        GameObject.Destroy(flare);
+        // The flare is destroyed 2 seconds after it is created, once its effect has shown.
+        GameObject.Destroy(flare, 2f);
         // Clears the beam flag once per shot.
         SingletonMonoBehaviour<TouchManager>.Instance.setFlag(false);
-        // Linecast here takes ray.direction as its end point, not origin plus direction.
-        if (Physics.Linecast(ray.origin, ray.direction, mask))
+        // A layer-3 object within one unit in front of the muzzle blocks the shot.
+        if (Physics.Linecast(ray.origin, ray.origin + ray.direction, mask))
         {
             return;
         }

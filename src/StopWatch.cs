@@ -6,6 +6,8 @@ public class StopWatch : MonoBehaviour
 {
     Text timeText;
     Stopwatch sw = new Stopwatch();
+    // Whether the watch was running when the app went to the background.
+    bool runningBeforePause;
 
     // Use this for initialization
     void Start()
@@ -63,12 +65,14 @@ public class StopWatch : MonoBehaviour
     /// <param name="isPause"></param>
     private void OnApplicationPause(bool isPause)
     {
-        // Stops timing while the app is in the background and resumes it on return.
+        // Stops timing while the app is in the background and resumes it on return, only if it
+        // was running before.
         if (isPause)
         {
+            runningBeforePause = sw.IsRunning;
             sw.Stop();
         }
-        else
+        else if (runningBeforePause)
         {
             sw.Start();
         }

@@ -62,6 +62,8 @@ public class BossTests
 
         for (int hit = 0; hit < 11; hit++) boss.OnHit();
         Assert.Equal(0f, ((RectTransform)Host.Find("BossHP").transform).sizeDelta.x);
+        // A hit while it dies scores nothing more.
+        boss.OnHit();
         Assert.Equal(2300, Player.Score);
         Run("wait 1.2");
         Assert.True(boss == null);

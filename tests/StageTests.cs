@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +21,11 @@ public class StageTests
     public void StageStartBuildsTheFirstRoomAndWalksThePlayerIn()
     {
         Register("Alice");
-        Run("click Stage1", "wait 1.2");
+        // A device language that writes decimals with a comma still reads the CSVs' decimal points.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Run("click Stage1", "wait 1.2"); } finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(new[] { 0.8f, 1f }, Enemies().Select(e => e.transform.localScale.x));
         string screen = Run("show");
         Assert.Contains("text RoomNum: 1/3", screen);
         Assert.Contains("text WaveNum: 1/2", screen);

@@ -26,7 +26,10 @@ public class TitleTests
         Assert.Contains("RegistButton does not take the click", Run("click RegistButton"));
         Assert.Contains("button RegistButton (off)", Run("show"));
 
-        Run("type NameText Alice", "click RegistButton", "wait 3");
+        Run("type NameText Alice", "click RegistButton");
+        // Locked while the server answers, so a second press can't register again.
+        Assert.False(Get<CanvasGroup>("Canvas").blocksRaycasts);
+        Run("wait 3");
         string id = PlayerPrefs.GetString("registerID");
         Assert.Equal("TitleScene", Engine.SceneName);
         Assert.Equal("Alice", Post("/vamp_project/get_name.php", "id=" + id));
