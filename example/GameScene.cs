@@ -107,7 +107,7 @@ public static partial class Scenes
         MakeButton("ResumeButton", pauseMenu.transform, 0, 100, pause.PauseCancel);
         MakeButton("RetireButton", pauseMenu.transform, 0, 0, () => fade.FadeMethod("TitleScene"));
         Slider pauseSE = MakeSlider("PauseSESlider", pauseMenu.transform, 0, -100, 10);
-        pauseSE.onValueChanged.AddListener(value => playerEvent.ChangeVolume());
+        pauseSE.onValueChanged.AddPersistentListener(value => playerEvent.ChangeVolume());
         pauseMenu.SetActive(false);
         Set(pause, "pauseCanvas", pauseMenu);
 

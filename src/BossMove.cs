@@ -53,7 +53,8 @@ public class BossMove : BossState
         boss.NavMeshAgent.SetDestination(target.position);
         time += Time.deltaTime;
         //大体指定地点に着いたら
-        if (boss.NavMeshAgent.remainingDistance < 0.2)
+        // A path still being computed has no remaining distance yet, so it does not count as arrived.
+        if (!boss.NavMeshAgent.pathPending && boss.NavMeshAgent.remainingDistance < 0.2)
         {
             //止まっとけ
             time = 0.0f;

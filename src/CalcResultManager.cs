@@ -46,7 +46,7 @@ public class CalcResultManager : MonoBehaviour
         WWW www = new WWW(url, form);
         yield return www;
 
-        if (www.isDone)
+        if (string.IsNullOrEmpty(www.error))
         {
             // This assigns the component's name property, which NetworkCommunication then sends as
             // the player name.

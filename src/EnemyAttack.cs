@@ -24,6 +24,7 @@ public class EnemyAttack : EnemyState
         if (enemy.Target.GameOverFlag)
         {
             enemy.changeState(enemy.stateWait);
+            return;
         }
         // animationFlag is set inside WaitAttack, so both coroutines start only once per attack
         // cycle.

@@ -10,6 +10,8 @@ public class LeaveCoffin : MonoBehaviour
     private Appear appearance;
 
     private EnemyGenerate generate;
+    // Set on the first touch, so the coffin opens only once.
+    private bool opened;
 
     [SerializeField]
     private AudioSource openSource;
@@ -29,9 +31,10 @@ public class LeaveCoffin : MonoBehaviour
 
     void OnCollisionEnter(Collision col)
     {
-        if(col.transform.tag == "Player")
+        if(col.transform.tag == "Player" && !opened)
         {
-            // Each player collision starts another coroutine; destroying the coffin ends them.
+            // Only the first player collision opens the coffin; destroying the coffin ends it.
+            opened = true;
             StartCoroutine(OpenAnim());
         }
     }

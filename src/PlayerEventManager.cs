@@ -28,7 +28,9 @@ public class PlayerEventManager : MonoBehaviour {
 
     public void ChangeVolume()
     {
-        // Each call adds another listener; the slider range of 0 to 10 maps to 0 to 1 volume.
+        // Each call replaces the listener of the last call; the slider range of 0 to 10 maps to 0
+        // to 1 volume.
+        seSlider.onValueChanged.RemoveAllListeners();
         seSlider.onValueChanged.AddListener((value) => {
             playerSE.volume = value / 10;
         });

@@ -278,19 +278,17 @@ public class RoomManager : MonoBehaviour
         roomBGM.volume = PlayerPrefs.GetFloat("BGM");
 
         //スポナー生成
-        if (beforespanwerName != roomData[3][1])
-        {
-            string nowroomname = beforespanwerName;
-            StageDataDelete(Path.GetFileName(nowroomname));
-        }
+        // The previous room's spawner is removed even when this room lists the same one, since a
+        // new one is created below.
+        string nowroomname = beforespanwerName;
+        StageDataDelete(Path.GetFileName(nowroomname));
         beforespanwerName = roomData[3][1];//取り出したスポナーの名前を入れ替える
 
         GameObject spawner = Resources.Load(roomData[3][1]) as GameObject;//ロード部分
 
         GameObject Spawner = Instantiate(spawner, this.transform);//スポナーのインスタンス
 
-        // Named by file part so the next room with a different spawner path can remove it through
-        // StageDataDelete.
+        // Named by file part so the next room can remove it through StageDataDelete.
         Spawner.name = Path.GetFileName(beforespanwerName);
 
         //プレイヤー生成
@@ -368,6 +366,8 @@ public class RoomManager : MonoBehaviour
 
             //ボスの場合は障害物を削除しておく
             StageDataDelete(System.IO.Path.GetFileName(beforeobstacleName));
+            // Forgotten, so the next plain room builds its obstacles again.
+            beforeobstacleName = "Null";
 
             roomBGM.Stop();
 

@@ -39,6 +39,7 @@ public class SetTextRanking : MonoBehaviour {
 		form.AddField ("id", SingletonMonoBehaviour<GamePadPrefs>.Instance.getID());
 		WWW www = new WWW (highscoreurl, form);
 		yield return StartCoroutine (CheckTimeOut (www, 3.0f));
+		www.Dispose();
 	}
 
 	//csvを取り込む

@@ -24,6 +24,7 @@ public class SetUserName : MonoBehaviour{
 		form.AddField ("id", SingletonMonoBehaviour<GamePadPrefs>.Instance.getID());
 		WWW www= new WWW(url, form);
 		yield return StartCoroutine (CheckTimeOut (www, timeout));
+		www.Dispose();
 	}
 
 	//タイムアウト監視

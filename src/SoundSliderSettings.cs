@@ -30,6 +30,8 @@ public class SoundSliderSettings : MonoBehaviour {
 		//基本的に２と３は同時に呼ばれないので無問題
     //SE
     if(seSlider != null){
+    // The listener added by the last call is replaced, so one listener handles each move.
+    seSlider.onValueChanged.RemoveAllListeners();
     seSlider.onValueChanged.AddListener((value) => {
       //SE
 			sound.volume = value /12f;
@@ -41,6 +43,7 @@ public class SoundSliderSettings : MonoBehaviour {
 		}
 		//BGM
     if(BGMSlider != null){
+		BGMSlider.onValueChanged.RemoveAllListeners();
 		BGMSlider.onValueChanged.AddListener((value) => {
 			sound.volume = value/12f;
 			PlayerPrefs.SetFloat("BGM" , sound.volume);

@@ -239,6 +239,9 @@ namespace UnityEngine.AI
             }
         }
 
+        /// <summary>Paths are found at once here, so none is ever pending.</summary>
+        public bool pathPending { get { return false; } }
+
         public bool SetDestination(Vector3 target)
         {
             destination = target;

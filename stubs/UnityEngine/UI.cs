@@ -2,6 +2,7 @@
 // the touches and clicks (see example/).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -16,11 +17,14 @@ namespace UnityEngine.Events
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 
+    /// <summary>A scene's persistent calls come first and stay when the scripts' listeners are removed.</summary>
     public class UnityEvent<T0>
     {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        readonly List<UnityAction<T0>> persistent = new List<UnityAction<T0>>(), listeners = new List<UnityAction<T0>>();
+        public void AddPersistentListener(UnityAction<T0> call) { persistent.Add(call); }
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in persistent.Concat(listeners).ToArray()) call(arg0); }
     }
 }
 
