@@ -32,7 +32,7 @@ public class ChangeCamera : MonoBehaviour
 
 	IEnumerator changeDirection (Transform end , Vector3 plusPos) {
 
-				float journyTime = 1.0f;
+				float journeyTime = 1.0f;
 				float startTime = Time.time;
 				Vector3 endPos = end.position + plusPos;
 				Vector3 startPos = Camera.main.transform.position;
@@ -49,7 +49,7 @@ public class ChangeCamera : MonoBehaviour
 				while (true) {
 
 						//1秒間かけて完了する
-						float fracComplete = Mathf.Clamp01 ((Time.time - startTime) / journyTime);
+						float fracComplete = Mathf.Clamp01 ((Time.time - startTime) / journeyTime);
 						Camera.main.transform.position = Vector3.Slerp (startPos, endPos, fracComplete);
 
 						//1秒経てばスライド終了

@@ -26,28 +26,28 @@ public class EnemyData
             {
                 continue;
             }
-            EnemyStruct enemyStructContena = new EnemyStruct();
+            EnemyStruct enemyStructContainer = new EnemyStruct();
             //プレハブを入れてく
             if (enemyMaster[i][1].Equals(enemy1path))
             {
-                enemyStructContena.enemyprefab = enemy1Prefab;
+                enemyStructContainer.enemyprefab = enemy1Prefab;
             }
             else if (enemyMaster[i][1].Equals(enemyKeypath))
             {
-                enemyStructContena.enemyprefab = enemyKeyPrefab;
+                enemyStructContainer.enemyprefab = enemyKeyPrefab;
             }
             // A malformed number or bool throws here and stops loading the rest of the table.
-            enemyStructContena.HP = int.Parse(enemyMaster[i][2]);
-            enemyStructContena.Speed = int.Parse(enemyMaster[i][3]);
-            enemyStructContena.MoveKeepTime = int.Parse(enemyMaster[i][4]);
-            enemyStructContena.WaitKeepTime = int.Parse(enemyMaster[i][5]);
-            enemyStructContena.Attack = int.Parse(enemyMaster[i][6]);
-            enemyStructContena.Score = int.Parse(enemyMaster[i][7]);
-            enemyStructContena.Scale = float.Parse(enemyMaster[i][8], CultureInfo.InvariantCulture);
-            enemyStructContena.Type = enemyMaster[i][9];
-            enemyStructContena.ColliderType = enemyMaster[i][10];
-            enemyStructContena.HasKey = bool.Parse(enemyMaster[i][11]);
-            enemyDic.Add(enemyMaster[i][0], enemyStructContena);
+            enemyStructContainer.HP = int.Parse(enemyMaster[i][2]);
+            enemyStructContainer.Speed = int.Parse(enemyMaster[i][3]);
+            enemyStructContainer.MoveKeepTime = int.Parse(enemyMaster[i][4]);
+            enemyStructContainer.WaitKeepTime = int.Parse(enemyMaster[i][5]);
+            enemyStructContainer.Attack = int.Parse(enemyMaster[i][6]);
+            enemyStructContainer.Score = int.Parse(enemyMaster[i][7]);
+            enemyStructContainer.Scale = float.Parse(enemyMaster[i][8], CultureInfo.InvariantCulture);
+            enemyStructContainer.Type = enemyMaster[i][9];
+            enemyStructContainer.ColliderType = enemyMaster[i][10];
+            enemyStructContainer.HasKey = bool.Parse(enemyMaster[i][11]);
+            enemyDic.Add(enemyMaster[i][0], enemyStructContainer);
         }
         return enemyDic;
     }

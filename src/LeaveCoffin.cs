@@ -46,8 +46,8 @@ public class LeaveCoffin : MonoBehaviour
 
     IEnumerator OpenAnim()
     {
-        GameObject effec = Instantiate(openEffect, this.transform);
-        ParticleSystem particle = effec.GetComponent<ParticleSystem>();
+        GameObject effect = Instantiate(openEffect, this.transform);
+        ParticleSystem particle = effect.GetComponent<ParticleSystem>();
         openSource.Play();
         kanokeAnim.Play("Open");
         // One frame is skipped so the particle is playing before WaitWhile first checks it.

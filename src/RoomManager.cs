@@ -41,7 +41,7 @@ public class RoomManager : MonoBehaviour
     /// </summary>
     string beforeStageRoomName ="Null";//何回も生成しないようにするもの
     string beforeobstacleName = "Null";
-    string beforespanwerName = "Null";
+    string beforeSpawnerName = "Null";
 
     /// <summary>
     /// 元の部屋
@@ -280,16 +280,16 @@ public class RoomManager : MonoBehaviour
         //スポナー生成
         // The previous room's spawner is removed even when this room lists the same one, since a
         // new one is created below.
-        string nowroomname = beforespanwerName;
+        string nowroomname = beforeSpawnerName;
         StageDataDelete(Path.GetFileName(nowroomname));
-        beforespanwerName = roomData[3][1];//取り出したスポナーの名前を入れ替える
+        beforeSpawnerName = roomData[3][1];//取り出したスポナーの名前を入れ替える
 
         GameObject spawner = Resources.Load(roomData[3][1]) as GameObject;//ロード部分
 
         GameObject Spawner = Instantiate(spawner, this.transform);//スポナーのインスタンス
 
         // Named by file part so the next room can remove it through StageDataDelete.
-        Spawner.name = Path.GetFileName(beforespanwerName);
+        Spawner.name = Path.GetFileName(beforeSpawnerName);
 
         //プレイヤー生成
         if (player == null)

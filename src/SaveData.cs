@@ -5,9 +5,9 @@ public static class SaveData   {
     /// <summary>
     /// Stored as an int: 1 is true and any other stored value is false.
     /// </summary>
-    public static bool GetBool(string key, bool defalutValue)
+    public static bool GetBool(string key, bool defaultValue)
     {
-        int value = PlayerPrefs.GetInt(key, (defalutValue) ? 1 : 0);
+        int value = PlayerPrefs.GetInt(key, (defaultValue) ? 1 : 0);
 
         return (value == 1) ? true : false;
     }

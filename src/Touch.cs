@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 public class touch : MonoBehaviour {
 
     [SerializeField]touchPoint point;
-    Vector3 deffultPos;
+    Vector3 defaultPos;
     int DragCounter = int.MaxValue;
 
     private void Start()
