@@ -136,7 +136,7 @@ public class Boss : MonoBehaviour
     public int MoveCount { get { return this.nowMoveCount; } }
 
 
-    public List<BaseSkill> List { get { return this.skillList; } }
+    public List<BaseSkill> SkillList { get { return this.skillList; } }
 
     public GameObject DamageEffect { get { return this.damageEffect; } }
     public GameObject DeathEffect { get { return this.deathEffect; } }

@@ -7,12 +7,12 @@ public class BossAttack : BossState
     public void Init(Boss boss)
     {
         // The integer Random.Range excludes its upper bound. An empty skill list throws.
-        this.skillNum = Random.Range(0, boss.List.Count);
-        boss.List[skillNum].DataInit(boss);
+        this.skillNum = Random.Range(0, boss.SkillList.Count);
+        boss.SkillList[skillNum].DataInit(boss);
     }
 
     public void Update(Boss boss)
     {
-        boss.List[skillNum].Attack(boss);
+        boss.SkillList[skillNum].Attack(boss);
     }
 }

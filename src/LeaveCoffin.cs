@@ -20,10 +20,10 @@ public class LeaveCoffin : MonoBehaviour
     /// Must be called before the player touches the coffin, since OpenAnim uses the data, effect
     /// and animator set here.
     /// </summary>
-    public void SetEnemy(EnemyStruct dic, Appear appear)
+    public void SetEnemy(EnemyStruct enemyStruct, Appear appear)
     {
         this.openSource.volume = PlayerPrefs.GetFloat("SE");
-        this.str = dic;
+        this.str = enemyStruct;
         this.appearance = appear;
         this.kanokeAnim = GetComponent<Animator>();
         openEffect = Resources.Load("Prefab/K_moya01") as GameObject;

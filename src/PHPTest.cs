@@ -15,7 +15,7 @@ public class PHPTest : MonoBehaviour {
 	//登録ボタンがクリックされた時
 	public void InsertUser(){
 		ui.blocksRaycasts = false;
-		Text DebugText = GetComponent<Text>();
+		Text nameText = GetComponent<Text>();
 		// Only the three known reachability cases are handled; on NotReachable no request is made
 		// and the button is usable again.
 		switch(Application.internetReachability){
@@ -23,10 +23,10 @@ public class PHPTest : MonoBehaviour {
 				ui.blocksRaycasts = true;
 			break;
 			case NetworkReachability.ReachableViaCarrierDataNetwork:
-				StartCoroutine(SetUserName(DebugText.text));
+				StartCoroutine(SetUserName(nameText.text));
 			break;
 			case NetworkReachability.ReachableViaLocalAreaNetwork:
-				StartCoroutine(SetUserName(DebugText.text));
+				StartCoroutine(SetUserName(nameText.text));
 			break;
 		}
 	}

@@ -371,9 +371,9 @@ public class RoomManager : MonoBehaviour
 
             roomBGM.Stop();
 
-            GameObject boss_c = Resources.Load(roomData[4][1]) as GameObject;//棺桶プレハブのロード部分
+            GameObject bossCoffinPrefab = Resources.Load(roomData[4][1]) as GameObject;//棺桶プレハブのロード部分
 
-            GameObject boss_b = Resources.Load(roomData[2][1]) as GameObject;//ボスのロード部分
+            GameObject bossPrefab = Resources.Load(roomData[2][1]) as GameObject;//ボスのロード部分
 
             // Created at the scene root, not under this transform, so StageDataDelete never
             // removes it. It is created even when the boss prefab fails to load.
@@ -381,10 +381,10 @@ public class RoomManager : MonoBehaviour
 
             // If the boss prefab does not load, no boss, coffin, boss BGM or room number update
             // happens.
-            if (boss_b != null)
+            if (bossPrefab != null)
             {
-                boss = Instantiate(boss_b, bossStartPoint.position, Quaternion.identity, this.transform);
-                coffinPoint = Instantiate(boss_c, boss.transform);//棺桶ボスの場所に生成
+                boss = Instantiate(bossPrefab, bossStartPoint.position, Quaternion.identity, this.transform);
+                coffinPoint = Instantiate(bossCoffinPrefab, boss.transform);//棺桶ボスの場所に生成
 
                 Boss bos = boss.GetComponent<Boss>();
 
