@@ -86,7 +86,7 @@ public class BatSkill : BaseSkill
                 degree = Mathf.Abs(degree);
                 // attackDegree is the full cone width, so half of it is the largest allowed angle
                 // from forward. Vector3.Angle already returns 0 to 180.
-                float forDegree = (float)this.attackDegree / 2.0f;
+                float forDegree = this.attackDegree / 2.0f;
                 if (degree < forDegree && !boss.PlayerController.MutekiFlag)
                 {
                     bool lastFlag = false;

@@ -50,7 +50,7 @@ public class CalcResultManager : MonoBehaviour
         {
             // This assigns the component's name property, which NetworkCommunication then sends as
             // the player name.
-            name = www.text.ToString();
+            name = www.text;
         }
 
         if (clearFlag)
@@ -79,10 +79,8 @@ public class CalcResultManager : MonoBehaviour
         float timeBonus = (float)defaultTime / (float)time;
 
         if (timeBonus > 1) {
-            float score = (float)playerCtr.Score * timeBonus;
             // The cast truncates the fractional part.
-            int arrivalScore = (int)score;
-            playerCtr.Score = arrivalScore;
+            playerCtr.Score = (int)(playerCtr.Score * timeBonus);
 
           return playerCtr.Score.ToString();
         }

@@ -188,8 +188,7 @@ public class Enemy : MonoBehaviour
         HasKey = str.HasKey;
 
         // Scale multiplies the prefab's existing scale rather than replacing it.
-        Vector3 scale = transform.localScale * Scale;
-        transform.localScale = scale;
+        transform.localScale = transform.localScale * Scale;
 
         changeState(wait);
     }

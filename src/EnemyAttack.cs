@@ -30,10 +30,8 @@ public class EnemyAttack : EnemyState
         // cycle.
         if (!animationFlag)
         {
-            IEnumerator coroutine =  DamageCoroutine(enemy);
-            IEnumerator wait =       WaitAttack(enemy);
-            enemy.StartCoroutine(coroutine);
-            enemy.StartCoroutine(wait);
+            enemy.StartCoroutine(DamageCoroutine(enemy));
+            enemy.StartCoroutine(WaitAttack(enemy));
         }
     }
 

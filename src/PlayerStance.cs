@@ -29,8 +29,8 @@ public class PlayerStance : PlayerState {
     Vector3 posVector = TouchManager.Instance.getLeftNormalizePos();
     // This value is built but not applied to anything.
     Vector3 direEuler;
-    direEuler.x = (float)posVector.y;
+    direEuler.x = posVector.y;
     direEuler.y = 0;
-    direEuler.z = (float)posVector.x * -1;
+    direEuler.z = posVector.x * -1;
   }
 }

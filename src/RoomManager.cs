@@ -207,9 +207,7 @@ public class RoomManager : MonoBehaviour
         {
             // A different room path is listed. The old room is destroyed by its file name, then
             // the new prefab is loaded and parented under this object.
-            string ownbeforeStageRoomName = beforeStageRoomName;
-
-            string exname = Path.GetFileName(ownbeforeStageRoomName).TrimEnd();
+            string exname = Path.GetFileName(beforeStageRoomName).TrimEnd();
             //roomを削除しておく
             StageDataDelete(Path.GetFileName(exname));
 
@@ -280,8 +278,7 @@ public class RoomManager : MonoBehaviour
         //スポナー生成
         // The previous room's spawner is removed even when this room lists the same one, since a
         // new one is created below.
-        string nowroomname = beforeSpawnerName;
-        StageDataDelete(Path.GetFileName(nowroomname));
+        StageDataDelete(Path.GetFileName(beforeSpawnerName));
         beforeSpawnerName = roomData[3][1];//取り出したスポナーの名前を入れ替える
 
         GameObject spawner = Resources.Load(roomData[3][1]) as GameObject;//ロード部分
@@ -455,15 +452,13 @@ public class RoomManager : MonoBehaviour
     {
         // getCurrentStageNum is the index of the room being built. During RoomInstantiate, index 0
         // of 3 rooms shows "1/3".
-        string text = (NextStageSingleton.GetInstance().getCurrentStageNum() + 1)+ "/"+NextStageSingleton.GetInstance()
+        return (NextStageSingleton.GetInstance().getCurrentStageNum() + 1)+ "/"+NextStageSingleton.GetInstance()
                     .stageAll.Length.ToString();
-        return text;
     }
 
     string returnWaveNum()
     {
-        string text = waveCount.ToString() + "/" + waveList.Count.ToString();
-        return text;
+        return waveCount.ToString() + "/" + waveList.Count.ToString();
     }
 
     public void DataClear()

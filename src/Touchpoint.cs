@@ -59,9 +59,8 @@ public class touchPoint : MonoBehaviour
     /// </summary>
     public void EndDrag()
     {
-        Vector3 nomalv = Vector3.zero;
         // A zero vector tells TouchManager there is no stick input.
-        SingletonMonoBehaviour<TouchManager>.Instance.setLeftNormalizePos(nomalv);
+        SingletonMonoBehaviour<TouchManager>.Instance.setLeftNormalizePos(Vector3.zero);
 
         this.gameObject.SetActive(false);
 
