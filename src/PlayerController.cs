@@ -69,14 +69,14 @@ public class PlayerController : MonoBehaviour
     /*最大HP*/
     public const int MaxHP = 100;
     /// <summary>
-    /// Health runs 0 to MaxHP; the bar fraction below divides by 100.
+    /// Health runs 0 to MaxHP; the bar fraction below divides by MaxHP.
     /// </summary>
     public Shooting Shot { get { return shoot; } }
 
 
 
     /*体力*/
-    private int HP = 100;
+    private int HP = MaxHP;
 
     public void changeClearFlag()
     {
@@ -298,7 +298,7 @@ public class PlayerController : MonoBehaviour
         plEventManager.MovePointInit();
         HP -= damage;
         // Example: 70 HP gives a bar fraction of 0.7.
-        float hp = HP / 100f;
+        float hp = HP / (float)MaxHP;
         if (HP <= 0)
         {
             gameoverFlag = true;

@@ -38,7 +38,7 @@ public class SetTextRanking : MonoBehaviour {
 		form.AddField ("stage", lower);
 		form.AddField ("id", SingletonMonoBehaviour<GamePadPrefs>.Instance.getID());
 		WWW www = new WWW (highscoreurl, form);
-		yield return StartCoroutine (CheckTimeOut (www, 3.0f));
+		yield return StartCoroutine (CheckTimeOut (www, timeout));
 		www.Dispose();
 	}
 
